@@ -81,7 +81,7 @@ namespace SelvoVan.EmailConfigurationControl
                 {
                     // Errors thrown while creating or registering the client are caught below and
                     // shown to the user.
-                    this.RegisterClient(false, false);
+                    this.RegisterClient(true, true);
 
                     // Setting DialogResult closes the modal dialog.
                     this.DialogResult = DialogResult.OK;

@@ -89,7 +89,6 @@ namespace SelvoVan.EmailConfigurationControl {
             this.buttonSend.AccessibleName = null;
             resources.ApplyResources(this.buttonSend, "buttonSend");
             this.buttonSend.BackgroundImage = null;
-            this.buttonSend.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.errorProvider.SetError(this.buttonSend, resources.GetString("buttonSend.Error"));
             this.buttonSend.Font = null;
             this.errorProvider.SetIconAlignment(this.buttonSend, ((System.Windows.Forms.ErrorIconAlignment)(resources.GetObject("buttonSend.IconAlignment"))));

@@ -54,10 +54,10 @@ namespace SelvoVan.EmailConfigurationControl
         /// <param name="e">EventArgs</param>
         private void buttonSend_Click(object sender, EventArgs e)
         {
-            // Send carries DialogResult.OK, so a click would close the dialog. Resetting it to
-            // None keeps the form open so the user can correct the addresses.
-            if (!ValidateControl())
-                this.DialogResult = DialogResult.None;
+            // The dialog closes with OK only once both addresses are valid, so it stays open for
+            // the user to correct them.
+            if (ValidateControl())
+                this.DialogResult = DialogResult.OK;
         }
 
         /// <summary>

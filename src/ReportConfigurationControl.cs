@@ -12,7 +12,6 @@ using System.Drawing.Design;
 using System.Globalization;
 using SelvoVan.CommonClasses;
 using SelvoVan.EmailConfigurationControl.Properties;
-using Style = SelvoVan.AEReportsXML.Style;
 
 namespace SelvoVan.EmailConfigurationControl
 {
@@ -136,10 +135,12 @@ namespace SelvoVan.EmailConfigurationControl
 
         private void ReadSettings()
         {
+            splitContainer.SplitterDistance = Settings.Default.SplitterDistance;
         }
 
         private void WriteSettings()
         {
+            Settings.Default.SplitterDistance = splitContainer.SplitterDistance;
             Settings.Default.Save();
         }
 

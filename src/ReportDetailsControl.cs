@@ -395,8 +395,9 @@ namespace SelvoVan.EmailConfigurationControl
                 return;
             }
 
-            // These assignments are not guarded by DisableConfigurationChangedEvents, so with
-            // events attached, clearing the fields reports changes to the parent.
+            // Clearing the fields is no change of the user's: the handlers stay detached until the
+            // next SetGuiFromConfig.
+            DisableConfigurationChangedEvents();
             this.textReportName.Text = string.Empty;
             this.textEmailFrom.Text = string.Empty;
             this.dgvRecipientList.Rows.Clear();
@@ -509,6 +510,7 @@ namespace SelvoVan.EmailConfigurationControl
             this.columnEmailAddress});
             this.dgvRecipientList.Name = "dgvRecipientList";
             this.dgvRecipientList.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
+            this.dgvRecipientList.SelectionChanged += new System.EventHandler(this.dgvRecipientList_SelectionChanged);
             // 
             // columnEmailAddress
             // 

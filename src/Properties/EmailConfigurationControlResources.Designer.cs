@@ -285,7 +285,7 @@ namespace SelvoVan.EmailConfigurationControl.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Invalid Recipient(s) - {0} {1} not valid email addresses. Please correct the email addresses in the recipient list and try again..
+        ///   Looks up a localized string similar to Invalid Recipient(s) - {0} not valid email addresses. Please correct the email addresses in the recipient list and try again..
         /// </summary>
         internal static string ReportConfigurationValidationErrorEmailAddressesInvalid {
             get {
