@@ -165,6 +165,7 @@ namespace SelvoVan.EmailConfigurationControl
             this.errorProvider.SetIconAlignment(this.checkUseAuthentication, ((System.Windows.Forms.ErrorIconAlignment)(resources.GetObject("checkUseAuthentication.IconAlignment"))));
             this.errorProvider.SetIconPadding(this.checkUseAuthentication, ((int)(resources.GetObject("checkUseAuthentication.IconPadding"))));
             this.checkUseAuthentication.Name = "checkUseAuthentication";
+            this.checkUseAuthentication.CheckedChanged += new System.EventHandler(this.OnConfigurationChanged);
             // 
             // labelPassword
             // 

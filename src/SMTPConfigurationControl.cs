@@ -109,6 +109,8 @@ namespace SelvoVan.EmailConfigurationControl
 
         protected override void EnableConfigurationChangedEvents()
         {
+            // Handlers already attached are detached first, so each stays attached once.
+            DisableConfigurationChangedEvents();
             checkUseAuthentication.CheckedChanged += configurationChanged;
             textPassword.TextChanged += configurationChanged;
             textUserName.TextChanged += configurationChanged;
@@ -341,7 +343,7 @@ namespace SelvoVan.EmailConfigurationControl
             // Editing is allowed when nobody holds the lock or when the current user holds it.
             ControlsEnabled = !IsLocked || IsUserMe(lockEvent.User);
             // Change handlers are attached again here after a reset. If SetGuiFromConfig already
-            // ran, they are attached twice, and each edit then fires the handler twice.
+            // attached them, they stay attached once.
             if ((lockEvent.LockState & LockState.ResetAccept) != 0)
             {
                 EnableConfigurationChangedEvents();

@@ -166,6 +166,13 @@ namespace SelvoVan.EmailConfigurationControl.Tests
                 Assert.False(Get<Button>(panel, "buttonApply").Enabled);
                 Assert.Equal(Caption, Get<GroupBox>(panel, "groupBoxServerConfiguration").Text);
                 Assert.Equal(LockState.Unlock, othersLockNews.Last().LockState);
+
+                // Settings that another operator saved load without a lock of this operator's
+                other.SetConfigurationSMTP(Settings("other.example.com", 25, "mailer", "secret"), "saved-by-other");
+                Ui.Pump();
+                Assert.Equal("mailer", Get<TextBox>(panel, "textUserName").Text);
+                Assert.Equal(LockState.Unlock, othersLockNews.Last().LockState);
+                Assert.False(Get<Button>(panel, "buttonApply").Enabled);
             });
         }
 
