@@ -33,14 +33,11 @@ namespace SelvoVan.EmailConfigurationControl.Tests
             other.OnGetConfigurationSMTPUpdate += (sender, e) => othersUpdates.Add(e);
         }
 
-        static SMTPConfigurationControl Panel(SmtpServerConfiguration settings, bool withClient = true)
+        static SMTPConfigurationControl Panel(SmtpServerConfiguration settings)
         {
-            SMTPConfigurationControl panel = new SMTPConfigurationControl();
-            if (withClient)
-                panel.Client = Ui.Connect();
+            SMTPConfigurationControl panel = new SMTPConfigurationControl { Client = Ui.Connect() };
             Ui.Host(panel);
-            if (settings != null)
-                panel.SetGuiFromConfig(settings);
+            panel.SetGuiFromConfig(settings);
             return panel;
         }
 
@@ -121,7 +118,7 @@ namespace SelvoVan.EmailConfigurationControl.Tests
         {
             Ui.Run(() =>
             {
-                SMTPConfigurationControl panel = Panel(null, false);
+                SMTPConfigurationControl panel = Panel(Settings("", 25));
                 Get<CheckBox>(panel, "checkUseAuthentication").Checked = true;
                 Get<NumericTextBox>(panel, "numericTextBoxPort").Text = "25";
                 Assert.False(panel.ValidateControl());
@@ -145,6 +142,7 @@ namespace SelvoVan.EmailConfigurationControl.Tests
                     Assert.NotEmpty(Error(panel, "numericTextBoxPort"));
                     Assert.Empty(Error(panel, "textSMTPServer"));
                 }
+                Reset(panel, DialogResult.Yes);
             });
         }
 
