@@ -55,8 +55,8 @@ namespace SelvoVan.EmailConfigurationControl
             // While another user holds the lock, the group box caption shows that user's name, and
             // the caption is italic and red. When the lock is our own, the caption stays black.
             groupBoxServerConfiguration.Font = string.IsNullOrEmpty(User) ?
-                                                    textUserName.Font :
-                                                    new Font(textUserName.Font, FontStyle.Italic);
+                                                    Font :
+                                                    new Font(Font, FontStyle.Italic);
             UpdateEnabled();
             base.UpdateGuiState();
         }

@@ -246,6 +246,7 @@ namespace SelvoVan.EmailConfigurationControl.Tests
                 Assert.True(Get<Panel>(panel, "panelMain").Enabled);
                 Assert.Equal(Caption, caption.Text);
                 Assert.Equal(Color.Black, caption.ForeColor);
+                Assert.False(caption.Font.Italic);
             });
         }
 
