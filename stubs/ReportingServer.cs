@@ -82,7 +82,7 @@ namespace SelvoVan.AEReportsClient
             string holder;
             lock (sync)
             {
-                bool mine = Holder(id) != null && IsSame(Holder(id), requester.User);
+                bool mine = IsSame(Holder(id), requester.User);
                 if (command == LockCommand.Renew && !mine)
                     return;
                 if (command == LockCommand.UnLock)
@@ -101,7 +101,8 @@ namespace SelvoVan.AEReportsClient
                 }
                 holder = Holder(id);
             }
-            ReleasedOrHeld(requester, id, messageId, news, holder, own, smtp);
+            // A renewal changes nothing, so only its sender hears of it.
+            ReleasedOrHeld(requester, id, messageId, news && command != LockCommand.Renew, holder, own, smtp);
         }
 
         void ReleasedOrHeld(Client requester, string id, string messageId, bool news, string holder, LockState own, bool smtp)

@@ -255,10 +255,9 @@ namespace SelvoVan.EmailConfigurationControl.Tests
         {
             Ui.Run(() =>
             {
-                ConnectOtherOperator();
-                List<DateTime> heard = new List<DateTime>();
-                other.OnLockSmtpEvent += (sender, e) => heard.Add(DateTime.Now);
                 SMTPConfigurationControl panel = Panel(Settings("mail.example.com", 25));
+                List<DateTime> heard = new List<DateTime>();
+                Ui.Get<Client>(panel, "client").OnLockSmtpEvent += (sender, e) => heard.Add(DateTime.Now);
                 Edit(panel, "renewed.example.com");
                 Ui.Pump(10600);
                 Assert.InRange(heard.Count, 3, 4);
