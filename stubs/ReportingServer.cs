@@ -1,6 +1,6 @@
 // Stand-in for the reporting server, a host program that these machines lack. In-process, it
-// serves this machine's names (localhost and the machine's own name), keeps the SMTP and report
-// settings and their locks, and sends test mails for real with System.Net.Mail. It answers on the
+// serves this machine's names (localhost and the machine's own name), keeps the reports and the
+// locks, and sends test mails for real with System.Net.Mail. It answers on the
 // caller's thread, before the call returns.
 using System;
 using System.Collections.Generic;
@@ -22,7 +22,6 @@ namespace SelvoVan.AEReportsClient
         // configuration id (a report's id, or SmtpId) -> the operator holding its lock
         readonly Dictionary<string, string> lockHolders = new Dictionary<string, string>();
         readonly List<ReportAndEmailConfiguration> reports = new List<ReportAndEmailConfiguration>();
-        SmtpServerConfiguration smtp = new SmtpServerConfiguration();
 
         internal static ReportingServer Find(string serverName)
         {
@@ -102,10 +101,10 @@ namespace SelvoVan.AEReportsClient
                 holder = Holder(id);
             }
             // A renewal changes nothing, so only its sender hears of it.
-            ReleasedOrHeld(requester, id, messageId, news && command != LockCommand.Renew, holder, own, smtp);
+            TellLockState(requester, id, messageId, news && command != LockCommand.Renew, holder, own, smtp);
         }
 
-        void ReleasedOrHeld(Client requester, string id, string messageId, bool news, string holder, LockState own, bool smtp)
+        void TellLockState(Client requester, string id, string messageId, bool news, string holder, LockState own, bool smtp)
         {
             string user = holder ?? (smtp ? string.Empty : OwnerOf(id));
             Tell(requester, messageId, news, (client, mid) => client.Answer(
@@ -133,14 +132,14 @@ namespace SelvoVan.AEReportsClient
         internal void SetConfigurationSMTP(Client requester, SmtpServerConfiguration config, string messageId)
         {
             string holder;
+            SmtpServerConfiguration stored = config.Copy();
+            stored.ConfigurationLock.Reset();
             lock (sync)
             {
                 holder = Holder(SmtpId);
                 if (holder == null || IsSame(holder, requester.User))
                 {
                     holder = null;
-                    smtp = config.Copy();
-                    smtp.ConfigurationLock.Reset();
                     lockHolders.Remove(SmtpId);
                 }
             }
@@ -149,7 +148,7 @@ namespace SelvoVan.AEReportsClient
                     new GetConfigurationSMTPUpdateEventArgs { MessageId = mid, Status = LockedBy(holder) }));
             else
                 Tell(requester, messageId, true, (client, mid) => client.Answer(
-                    new GetConfigurationSMTPUpdateEventArgs { MessageId = mid, Status = new MessageStatus(Status.OK, string.Empty), Config = smtp.Copy() }));
+                    new GetConfigurationSMTPUpdateEventArgs { MessageId = mid, Status = new MessageStatus(Status.OK, string.Empty), Config = stored.Copy() }));
         }
 
         internal void SetConfigurationReport(Client requester, ReportAndEmailConfiguration config, string messageId)
@@ -175,7 +174,7 @@ namespace SelvoVan.AEReportsClient
                     new GetConfigurationReportUpdateEventArgs { MessageId = mid, Status = LockedBy(holder) }));
                 return;
             }
-            ReleasedOrHeld(requester, id, null, true, null, LockState.None, false);
+            TellLockState(requester, id, null, true, null, LockState.None, false);
             Tell(requester, messageId, true, (client, mid) => client.Answer(
                 new GetConfigurationReportUpdateEventArgs { MessageId = mid, Status = new MessageStatus(Status.Success, string.Empty), Config = new ReportAndEmailConfiguration(stored) }));
         }
