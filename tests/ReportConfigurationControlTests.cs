@@ -398,7 +398,6 @@ namespace SelvoVan.EmailConfigurationControl.Tests
         {
             Ui.Run(() =>
             {
-                ConnectOtherOperator();
                 ReportAndEmailConfiguration watched = Report("Watched", "a@example.com");
                 ReportConfigurationControl panel = Panel(Reports(watched, Report("Second", "b@example.com")));
                 ConnectOtherOperator();
