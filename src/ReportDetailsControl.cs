@@ -244,7 +244,9 @@ namespace SelvoVan.EmailConfigurationControl
 
         void OnRecipientRowRemoved(object sender, DataGridViewRowsRemovedEventArgs e)
         {
-            if (this.configurationControl != null)
+            // A removed row past the rows left is the new-row placeholder, which Mono's grid
+            // removes and adds again whenever it binds, as when its window is created: no edit.
+            if (this.configurationControl != null && e.RowIndex < dgvRecipientList.Rows.Count)
             {
                 this.configurationControl.ConfigurationChanged();
             }

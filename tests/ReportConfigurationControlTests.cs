@@ -72,9 +72,8 @@ namespace SelvoVan.EmailConfigurationControl.Tests
                 saving.SetConfigurationReport(new ReportAndEmailConfiguration(report, reports.EmailConfigurations.First(
                     email => email.EmailConfigurationId == report.EmailConfigurationIds[0])), "saved-before");
             ReportConfigurationControl panel = new ReportConfigurationControl { Client = Ui.Connect(), SmtpConfigurationControl = smtp };
-            Ui.Host(panel);
             panel.SetGuiFromConfig(reports);
-            Ui.Pump();
+            Ui.Host(panel);
             return panel;
         }
 
@@ -152,7 +151,13 @@ namespace SelvoVan.EmailConfigurationControl.Tests
             Ui.Run(() =>
             {
                 ReportAndEmailConfiguration daily = Report("Daily alarms", "a@example.com", "b@example.com");
+                ConnectOtherOperator();
                 ReportConfigurationControl panel = Panel(Reports(daily, Report("Hourly events", "c@example.com")));
+                Ui.Pump(200);
+
+                Assert.DoesNotContain(othersLockNews, news => news.LockState.HasFlag(LockState.Lock));
+                Assert.True(Ui.Get<ReportListControl>(panel, "reportListControl").Enabled);
+                Assert.False(Ui.Get<Button>(panel, "buttonApply").Enabled);
 
                 Assert.Equal(2, Rows(panel).Count);
                 Assert.Equal(new[] { "Daily alarms", "owner", "host", "Alarm" }, Cells(Rows(panel)[0]));
