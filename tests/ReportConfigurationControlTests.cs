@@ -153,7 +153,6 @@ namespace SelvoVan.EmailConfigurationControl.Tests
                 ReportAndEmailConfiguration daily = Report("Daily alarms", "a@example.com", "b@example.com");
                 ConnectOtherOperator();
                 ReportConfigurationControl panel = Panel(Reports(daily, Report("Hourly events", "c@example.com")));
-                Ui.Pump(200);
 
                 Assert.DoesNotContain(othersLockNews, news => news.LockState.HasFlag(LockState.Lock));
                 Assert.True(Ui.Get<ReportListControl>(panel, "reportListControl").Enabled);
