@@ -50,27 +50,34 @@ namespace SelvoVan.EmailConfigurationControl {
         protected delegate void SetCursorDel(Cursor cursor);
 
         protected ManualResetEvent lockSendKeepAlives = new ManualResetEvent(false);
+        private bool keepAliveQueued = false;
 
         // Constructors
 
         public LockableUserControl() {
             InitializeComponent();
+            // Disposing wakes the keep-alive loop, which then ends.
+            this.Disposed += delegate { this.lockSendKeepAlives.Set(); };
         }
 
         protected virtual void WireClientEvents() {
-            // Every assignment of a non-null Client queues another keep-alive loop, so setting
-            // Client twice doubles the lock refreshes.
-            ThreadPool.QueueUserWorkItem(new WaitCallback(this.LockKeepAliveThread));
+            // One keep-alive loop for the control, however often Client is set; it renews the
+            // lock through whichever Client is set.
+            if (!this.keepAliveQueued) {
+                this.keepAliveQueued = true;
+                ThreadPool.QueueUserWorkItem(new WaitCallback(this.LockKeepAliveThread));
+            }
         }
 
         private void LockKeepAliveThread(object junk) {
-            // The loop never exits, so this pool thread lives for the rest of the process and
-            // keeps a reference to this control.
+            // The loop ends once the control is disposed, so the pool thread does not keep it.
             while (true) {
                 // Blocks without timeout while the event is reset, so keep-alives go out only
                 // while a lock is held; Set resumes the loop and Reset pauses it after the current
                 // pass.
                 this.lockSendKeepAlives.WaitOne(-1, false);
+                if (this.IsDisposed)
+                    return;
                 UpdateLock(this.configurationId);
                 // With the event set, a lock refresh is sent about every five seconds plus the
                 // time UpdateLock takes.

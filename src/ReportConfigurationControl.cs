@@ -393,12 +393,10 @@ namespace SelvoVan.EmailConfigurationControl
                 return;
             }
 
-            // Lock events for an unselected entry still reach only the list through
-            // UpdateLockState, not the details pane.
-            if (SelectedConfiguration == null)
-                return;
-
-            if (string.Compare(lockEvent.ConfigurationId,
+            // Lock events for an unselected entry, or while none is selected, still reach the
+            // list through UpdateLockState, not the details pane.
+            if (SelectedConfiguration != null &&
+                string.Compare(lockEvent.ConfigurationId,
                                SelectedConfiguration.ReportConfiguration.ReportId.ToString()) == 0)
             {
                 base.UpdateLockState(lockEvent);
@@ -491,6 +489,9 @@ namespace SelvoVan.EmailConfigurationControl
             if (PrepareToSendRequest(out messageId))
                 Client.SendEmailTest(messageId, GetConfigFromGui(SelectedConfiguration),
                                      SmtpConfigurationControl.GetConfigFromGui());
+            else
+                // No request went out, so no reply will enable the controls again.
+                Enabled = true;
         }
 
         public void ResetLockStateOnLostConnection()

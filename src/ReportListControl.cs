@@ -228,12 +228,14 @@ namespace SelvoVan.EmailConfigurationControl
     /// <returns></returns>
     ReportAndEmailConfiguration LoadReport()
     {
-      OpenFileDialog dialog = new OpenFileDialog();
-      dialog.Filter = Properties.EmailConfigurationControlResources.LoadReportFileFilter;
-      dialog.Title = Properties.EmailConfigurationControlResources.LoadReportFileCaption;
-      DialogResult result = dialog.ShowDialog();
-      if (result == DialogResult.OK)
-        return AEReportsParser.OpenAndParseAEReportsTemplateContent(dialog.FileName, null);
+      using (OpenFileDialog dialog = new OpenFileDialog())
+      {
+        dialog.Filter = Properties.EmailConfigurationControlResources.LoadReportFileFilter;
+        dialog.Title = Properties.EmailConfigurationControlResources.LoadReportFileCaption;
+        DialogResult result = dialog.ShowDialog();
+        if (result == DialogResult.OK)
+          return AEReportsParser.OpenAndParseAEReportsTemplateContent(dialog.FileName, null);
+      }
       
       return null;
     }
@@ -266,6 +268,9 @@ namespace SelvoVan.EmailConfigurationControl
     } 
     #endregion
 
+    // The italic font of locked rows, made once and shared by their cells.
+    Font lockedFont;
+
     /// <summary>
     /// Update our local GUI lock state for the specified user
     /// </summary>
@@ -275,7 +280,7 @@ namespace SelvoVan.EmailConfigurationControl
       DataGridViewCellStyle style = new DataGridViewCellStyle()
       {
         ForeColor = locked && !LockableUserControl.IsUserMe(user) ? Color.Red : Color.Black,
-        Font = locked ? new Font(this.Parent.Font, FontStyle.Italic) : this.Parent.Font
+        Font = locked ? lockedFont ?? (lockedFont = new Font(this.Parent.Font, FontStyle.Italic)) : this.Parent.Font
       };
 
       // An empty user leaves the owner cell unchanged. The lost-connection reset relies on this
@@ -394,8 +399,8 @@ namespace SelvoVan.EmailConfigurationControl
         return;
       }
 
-      // A ReportId not yet in the grid is appended as a new row.
-      if (!found)
+      // A ReportId not yet in the grid is appended as a new row, unless the notice removes it.
+      if (!found && config.EmailConfiguration != null)
       {
         // Add the new report to the GUI
         int rowIdx = dgvConfigurations.Rows.Add(new object[] { config.ReportConfiguration.ReportName, config.ReportConfiguration.Owner, 
@@ -433,8 +438,9 @@ namespace SelvoVan.EmailConfigurationControl
         }
       }
 
-      // Fully remove
-      dgvConfigurations.Rows.Remove(row);
+      // Fully remove, if a row still holds it
+      if (row != null)
+        dgvConfigurations.Rows.Remove(row);
       // Listeners are told the selection changed, because removing the selected row leaves them
       // showing a config that no longer exists.
       EventsHelper.Fire(OnRowSelected, this, new EventArgs());

@@ -56,7 +56,7 @@ namespace SelvoVan.EmailConfigurationControl
             // the caption is italic and red. When the lock is our own, the caption stays black.
             groupBoxServerConfiguration.Font = string.IsNullOrEmpty(User) ?
                                                     Font :
-                                                    new Font(Font, FontStyle.Italic);
+                                                    italicFont ?? (italicFont = new Font(Font, FontStyle.Italic));
             UpdateEnabled();
             base.UpdateGuiState();
         }
@@ -379,6 +379,8 @@ namespace SelvoVan.EmailConfigurationControl
         SmtpServerConfiguration config = null;
         EventHandler configurationChanged;
         Control focusControl = null;
+        // The caption's italic font, made once however often the display is updated.
+        Font italicFont = null;
         CultureInfo cultureInfo;
 
         #endregion

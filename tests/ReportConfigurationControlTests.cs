@@ -352,7 +352,9 @@ namespace SelvoVan.EmailConfigurationControl.Tests
         {
             Ui.Run(() =>
             {
-                ReportConfigurationControl panel = Panel(Reports(Report("Doomed", "a@example.com")));
+                ReportAndEmailConfiguration doomed = Report("Doomed", "a@example.com");
+                ReportConfigurationControl panel = Panel(Reports(doomed));
+                ReportConfigurationControl notListing = Panel(Reports());
                 ConnectOtherOperator();
 
                 Ui.Answering(DialogResult.No, () => Click(List<Button>(panel, "buttonDelete")));
@@ -366,6 +368,10 @@ namespace SelvoVan.EmailConfigurationControl.Tests
                 Assert.Empty(Recipients(panel));
                 Assert.Empty(othersLockNews);
                 Assert.False(Ui.Get<Button>(panel, "buttonApply").Enabled);
+                Assert.Equal(0, Rows(notListing).Count);
+
+                Ui.Get<ReportListControl>(panel, "reportListControl").DeleteConfig(doomed.ReportConfiguration.ReportId);
+                Assert.Equal(0, Rows(panel).Count);
             });
         }
 
