@@ -75,7 +75,7 @@ namespace SelvoVan.EmailConfigurationControl {
                 // Blocks without timeout while the event is reset, so keep-alives go out only
                 // while a lock is held; Set resumes the loop and Reset pauses it after the current
                 // pass.
-                this.lockSendKeepAlives.WaitOne(-1, false);
+                this.lockSendKeepAlives.WaitOne(Timeout.Infinite, false);
                 if (this.IsDisposed)
                     return;
                 UpdateLock(this.configurationId);

@@ -454,10 +454,9 @@ namespace SelvoVan.EmailConfigurationControl
     {
       foreach (DataGridViewRow row in dgvConfigurations.Rows)
       {
-        // Column 0 holds the report name, and the comparison ignores case. The selected row is
-        // skipped, so a report keeping its own name while being edited is not counted as a
-        // duplicate.
-        if (String.Compare(row.Cells[0].Value.ToString(), reportName, true) == 0 && !row.Selected)
+        // The comparison ignores case. The selected row is skipped, so a report keeping its own
+        // name while being edited is not counted as a duplicate.
+        if (String.Compare(row.Cells[ColumnReportName.Name].Value.ToString(), reportName, true) == 0 && !row.Selected)
           return true;
       }
 
